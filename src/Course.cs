@@ -17,6 +17,7 @@ namespace Server
 			this.name=name;
 			this.id=id;
 			SetupStudentList();
+			administrator = new User(admin);
 		}
 
 		private void SetupStudentList(){
